@@ -219,7 +219,7 @@ namespace SCODIAC
         {
             try
             {
-                SetContentView(new _7_Unknown(this));
+                SetContentView(new CephalicIndexView(this));
             }
             catch (Exception ex)
             {

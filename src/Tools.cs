@@ -23,7 +23,6 @@ using Java.Lang;
 using static Android.Views.GestureDetector;
 using static Android.Views.View;
 using static Android.Renderscripts.ScriptGroup;
-using SCODIAC.Droid;
 using Java.IO;
 using Environment = Android.OS.Environment;
 using File = Java.IO.File;

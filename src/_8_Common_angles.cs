@@ -627,5 +627,10 @@ namespace SCODIAC
                 StartActivity(typeof(MetodChooser));
             }
         }
+
+        private void StartActivity(Type type)
+        {
+            Context.StartActivity(new Intent(Context, type));
+        }
     }
 }
