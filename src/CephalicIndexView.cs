@@ -639,7 +639,7 @@ namespace SCODIAC
 
                 // CVAI is the difference of the diagonals over the shorter one, times 100. For
                 // example, a1 = 520 and a2 = 500 give 4. Equal diagonals give 0.
-                if ((pat_a1 != 0) || (pat_a2 != 0))
+                if ((pat_a1 != 0) && (pat_a2 != 0))
                 {
                     if (pat_a1 < pat_a2)
                     {

@@ -1125,9 +1125,8 @@ namespace SCODIAC
                     double z = Math.Sqrt((wy1 - wy3) * (wy1 - wy3) + (wx1 - wx8) * (wx1 - wx8));
                     double s = Math.Sqrt((wy2 - wy4) * (wy2 - wy4) + (wx2 - wx7) * (wx2 - wx7));
 
-                    // The taller side's edge length is the reference height. When the right side
-                    // is taller, the results are written the other way round: Calpha2 takes the /2
-                    // result and Calpha1 takes the 3/4 result.
+                    // The taller side's edge length is the reference height. On either side
+                    // Calpha1 takes the /2 result and Calpha2 takes the 3/4 result.
                     if (z >= s)
                     {
 
@@ -1228,9 +1227,9 @@ namespace SCODIAC
                         prealpha = ((prealpha * 180) / Math.PI);
 
 
-                        Calpha2 = Math.Round(this.alpha, 1);
+                        Calpha1 = Math.Round(this.alpha, 1);
 
-                        Calpha1 = Math.Round(prealpha, 1);
+                        Calpha2 = Math.Round(prealpha, 1);
 
 
                     }

@@ -533,21 +533,21 @@ namespace SCODIAC
             alpha4 = Math.Round(Math.Abs(alpha4), 1);
         }
         /// <summary>
-        /// ca5 uses its arguments. Angles passes (y, x), so the result is atan(x/y) in degrees,
-        /// made absolute and rounded. For example, x = 100 and y = 100 give 45.0. A zero X gives 0
-        /// rather than 90.
+        /// ca5 uses its arguments. Angles passes (y, x), so the result is x/y as a percentage, like
+        /// ca4 and ca6, made absolute and rounded. For example, x = 20 and y = 400 give 5.0. A zero
+        /// X gives 0.
         /// </summary>
         public void ca5(double X, double Y)
         {
             if (X != 0)
             {
-                alpha5 = Math.Atan(Y / X);
+                alpha5 = Y / X;
             }
             else
             {
                 alpha5 = 0;
             }
-            alpha5 = (alpha5 * 180) / Math.PI;
+            alpha5 = alpha5 * 100;
             alpha5 = Math.Round(Math.Abs(alpha5), 1);
         }
         public void ca6(double X, double Y)
@@ -593,8 +593,7 @@ namespace SCODIAC
                 x = (sy6 + thirdx) - (sy5 + thirdx);
                 y = (sy8 + thirdx) - (sy7 + 5 * thirdx);
                 ca6(y, x);
-                // TSI is the plain sum of the six terms. Five are percentages and one is in
-                // degrees, each non-negative.
+                // TSI is the plain sum of the six terms, each a non-negative percentage.
                 TSI = alpha1 + alpha2 + alpha3 + alpha4 + alpha5 + alpha6;
 
             }
