@@ -18,7 +18,6 @@ namespace Android.App
     public enum Result
     {
         Canceled = 0,
-        FirstUser = 1,
         Ok = -1,
     }
 
@@ -69,7 +68,7 @@ namespace Android.App
 
         public void Show() => (Owner as Activity)?.Dialogs.Add(this);
 
-        public void Dismiss() => (Owner as Activity)?.Dialogs.Remove(this);
+        internal void Dismiss() => (Owner as Activity)?.Dialogs.Remove(this);
     }
 
     public class AlertDialog : Dialog

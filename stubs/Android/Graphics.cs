@@ -14,11 +14,6 @@ namespace Android.Graphics
 
         Color(uint argb) => this.argb = argb;
 
-        public byte A => (byte)(argb >> 24);
-        public byte R => (byte)(argb >> 16);
-        public byte G => (byte)(argb >> 8);
-        public byte B => (byte)argb;
-
         public static Color Black => new Color(0xFF000000);
         public static Color White => new Color(0xFFFFFFFF);
         public static Color WhiteSmoke => new Color(0xFFF5F5F5);

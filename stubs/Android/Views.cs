@@ -148,9 +148,9 @@ namespace Android.Views
         static int Size(XElement element, string name)
         {
             string value = (string)element.Attribute(AndroidNs + name);
-            return value == "match_parent" || value == "fill_parent" ? ViewGroup.LayoutParams.MatchParent
+            return value == "match_parent" ? ViewGroup.LayoutParams.MatchParent
                 : value == "wrap_content" ? ViewGroup.LayoutParams.WrapContent
-                : int.Parse(value.TrimEnd('d', 'p', 'x'));
+                : int.Parse(value);
         }
     }
 }
