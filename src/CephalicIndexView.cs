@@ -383,8 +383,8 @@ namespace SCODIAC
 
                         if (ss == 1)
                         {
-                            // Movement is truncated to whole pixels each event, while the last
-                            // touch point keeps the exact float value.
+                            // Movement is truncated to whole pixels each event, and the last
+                            // touch point advances by the same whole pixels.
                             sx1 = sx1 + (int)(dx);
                             sy1 = sy1 + (int)(dy);
                         }
@@ -429,16 +429,17 @@ namespace SCODIAC
 
                         Invalidate();
 
-                        // Updated after the marker shift so each Move applies only the delta since
-                        // the previous event.
-                        _lastTouchX = x;
-                        _lastTouchY = y;
+                        // Updated after the marker shift so each Move applies the delta since the
+                        // previous event, with the fraction the last one left over.
+                        _lastTouchX += (int)dx;
+                        _lastTouchY += (int)dy;
 
                         break;
                     }
                 case MotionEventActions.Cancel:
                     {
                         _activePointerId = InvalidPointerId;
+                        ss = 0;
                         break;
                     }
 

@@ -338,8 +338,8 @@ namespace SCODIAC
                         var dy = y - _lastTouchY;
                         if (ss == 1)
                         {
-                            // The offset is truncated to int on each event. Sub-pixel movement is
-                            // lost, so slow drags lag a little behind the finger.
+                            // The offset is truncated to int on each event. The cut-off part stays
+                            // in the next event's offset, so slow drags still follow the finger.
                             sx1 = sx1 + (int)dx;
                             sy1 = sy1 + (int)dy;
                             ChooseC = false;
@@ -386,16 +386,17 @@ namespace SCODIAC
                         {
                             
                         }
-                        // Deltas are taken from the previous event, not from the touch-down point,
-                        // so the truncation losses add up over the drag.
-                        _lastTouchX = x;
-                        _lastTouchY = y;
+                        // Deltas are taken from the previous event, not from the touch-down point.
+                        // The last point advances only by the whole pixels applied.
+                        _lastTouchX += (int)dx;
+                        _lastTouchY += (int)dy;
 
                         break;
                     }
                 case MotionEventActions.Cancel:
                     {
                         _activePointerId = InvalidPointerId;
+                        ss = 0;
                         break;
                     }               
 
@@ -568,8 +569,8 @@ namespace SCODIAC
                 a3 = sx5 + 5 * thirdx - (sx6 + thirdx);
                 b3 = sy5 + halfy - (sy6 + halfy);
 
-                // A zero run would divide by zero. A vertical line is reported as 0 degrees here,
-                // not 90, so a vertical reference line gives a misleading angle.
+                // A zero run would divide by zero, so a vertical line is given its 90 degrees
+                // here.
                 if(a1 != 0)
                 {
                     // Atan of the slope gives -90..90 degrees, so the direction the line is drawn
@@ -579,7 +580,7 @@ namespace SCODIAC
                 }
                 else
                 {
-                    al1 = 0;
+                    al1 = 90;
                 }
                 if(a2 != 0)
                 {
@@ -587,7 +588,7 @@ namespace SCODIAC
                 }
                 else
                 {
-                    al2 = 0;
+                    al2 = 90;
                 }
                 if(a3 != 0)
                 {
@@ -595,7 +596,7 @@ namespace SCODIAC
                 }
                 else
                 {
-                    al3 = 0;
+                    al3 = 90;
                 }
 
                 // The absolute difference of the two tilts, rounded to one decimal. Example: tilts

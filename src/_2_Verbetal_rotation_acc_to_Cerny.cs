@@ -651,8 +651,8 @@ namespace SCODIAC
 
                         Invalidate();
 
-                        _lastTouchX = x;
-                        _lastTouchY = y;
+                        _lastTouchX += (int)dx;
+                        _lastTouchY += (int)dy;
 
 
                         break;
@@ -661,6 +661,7 @@ namespace SCODIAC
                 case MotionEventActions.Cancel:
                     {
                         _activePointerId = InvalidPointerId;
+                        ss = 0;
                         break;
                     }
                 case MotionEventActions.PointerUp:
@@ -941,8 +942,8 @@ namespace SCODIAC
 
 
                 // A level upper edge, or the right pedicle at the same height as the right anchor,
-                // skips the trigonometry. The foot points are then placed straight at the pedicle
-                // x on the anchor's y. Without this branch the projection could divide by zero.
+                // skips the projection. The foot points are then placed straight at the pedicle
+                // x on the anchor's y. Either way the angles below are worked out from them.
                 if (wy1 - wy2 == 0 || wy2 - wy6 == 0)
                 {
 
@@ -1036,7 +1037,7 @@ namespace SCODIAC
                         ly1 = wy2 + Convert.ToInt32(Math.Sin(theta2) * f);
 
                     }
-
+                }
 
                     int wx7;
                     int wx8;
@@ -1045,9 +1046,9 @@ namespace SCODIAC
                     {
                         if ((wy1 - wy2) == 0)
                         {
-                            // Acos(0) is π/2. For a level upper edge, the tan(alpha) used just
-                            // below would be very large, so wx7 and wx8 could land far off screen.
-                            alpha = Math.Acos(0);
+                            // A level upper edge has no tilt, so the lower anchors stay straight
+                            // below the upper ones.
+                            alpha = 0;
 
                             lx2 = wx5;
                             ly2 = ly1;
@@ -1087,7 +1088,7 @@ namespace SCODIAC
                     {
                         if ((wy1 - wy2) == 0)
                         {
-                            alpha = Math.Acos(0);
+                            alpha = 0;
 
                             lx2 = wx5;
                             ly2 = ly1;
@@ -1475,7 +1476,6 @@ namespace SCODIAC
 
                     Palpha1 = Math.Round(Palpha1, 1);
 
-                }
 
 
 

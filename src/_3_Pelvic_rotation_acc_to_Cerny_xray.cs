@@ -301,7 +301,7 @@ namespace SCODIAC
 
                         // Only the x coordinate changes. The markers stay vertical lines, and
                         // their y (sy1..sy4) is never changed after layout. The (int) cast cuts
-                        // off the fractional part of each step.
+                        // off the fractional part of each step and leaves it for the next.
                         if (ss == 1)
                         {
                             sx1 = sx1 + (int)dx;
@@ -324,10 +324,10 @@ namespace SCODIAC
 
                         Invalidate();
 
-                        // The last position is updated after every move, so dx is the step since
-                        // the previous event and not since Down.
-                        _lastTouchX = x;
-                        _lastTouchY = y;
+                        // The last position advances by the whole pixels applied, so dx is the
+                        // step since the previous event, and not since Down, with its fraction.
+                        _lastTouchX += (int)dx;
+                        _lastTouchY += (int)dy;
 
                         break;
                     }
@@ -335,6 +335,7 @@ namespace SCODIAC
                 case MotionEventActions.Cancel:
                     {
                         _activePointerId = InvalidPointerId;
+                        ss = 0;
                         break;
                     }
 

@@ -280,8 +280,8 @@ namespace SCODIAC
                     var y = ev.GetY(pointerIndex);
                     var dx = x - _lastTouchX;
                     var dy = y - _lastTouchY;
-                    // Deltas are truncated to int on every event, so sub-pixel movement is lost.
-                    // For example, ten moves of 0.6 px shift a marker by 0 px.
+                    // Deltas are truncated to int on every event, and the fraction is carried to
+                    // the next. For example, ten moves of 0.6 px shift a marker by about 6 px.
                     if (ss == 1)
                     {
                         sx1 += (int)dx;
@@ -325,13 +325,14 @@ namespace SCODIAC
                     _posX += dx;
                     _posY += dy;
                     Invalidate();
-                    // The last touch is updated after applying the delta, so each Move only adds
-                    // the motion since the previous event.
-                    _lastTouchX = x;
-                    _lastTouchY = y;
+                    // The last touch advances by the whole pixels applied, so each Move adds the
+                    // motion since the previous event and the fraction left over.
+                    _lastTouchX += (int)dx;
+                    _lastTouchY += (int)dy;
                     break;
                 case MotionEventActions.Cancel:
                     _activePointerId = InvalidPointerId;
+                    ss = 0;
                     break;
 
                 case MotionEventActions.PointerUp:

@@ -472,15 +472,16 @@ namespace SCODIAC
                     _posY += dy;
                     Invalidate();
 
-                    // The reference point is updated after every Move so the next delta is step by
-                    // step.
-                    _lastTouchX = x;
-                    _lastTouchY = y;
+                    // The reference point advances by the whole pixels applied after every Move,
+                    // so the next delta is step by step and keeps the fraction left over.
+                    _lastTouchX += (int)dx;
+                    _lastTouchY += (int)dy;
 
                     break;
 
                 case MotionEventActions.Cancel:
                     _activePointerId = InvalidPointerId;
+                    ss = 0;
                     break;
 
                 case MotionEventActions.PointerUp:

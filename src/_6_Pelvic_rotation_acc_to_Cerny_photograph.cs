@@ -287,14 +287,15 @@ namespace SCODIAC
                     _posX += dx;
                     _posY += dy;
                     Invalidate();
-                    // The last position is stored after every Move, so dx and dy are changes since
-                    // the previous event and not since the touch began.
-                    _lastTouchX = x;
-                    _lastTouchY = y;
+                    // The last position advances by the whole pixels applied after every Move, so
+                    // dx and dy are changes since the previous event, with the fraction left over.
+                    _lastTouchX += (int)dx;
+                    _lastTouchY += (int)dy;
                     break;
 
                 case MotionEventActions.Cancel:
                     _activePointerId = InvalidPointerId;
+                    ss = 0;
                     break;
 
                 case MotionEventActions.PointerUp:

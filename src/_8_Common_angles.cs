@@ -306,8 +306,8 @@ namespace SCODIAC
                         var dy = y1 - _lastTouchY;
                         if (ss == 1)
                         {
-                            // The delta is cut to an int on each event while the last position
-                            // keeps the exact float, so sub-pixel parts of each move are dropped.
+                            // The delta is cut to an int on each event, and the last position
+                            // advances by the same whole pixels, so the rest joins the next move.
                             sx1 += (int)dx;
                             sy1 += (int)dy;
                         }
@@ -350,13 +350,14 @@ namespace SCODIAC
                         _posX += dx;
                         _posY += dy;
                         Invalidate();
-                        _lastTouchX = x1;
-                        _lastTouchY = y1;
+                        _lastTouchX += (int)dx;
+                        _lastTouchY += (int)dy;
                         break;
                     }
                 case MotionEventActions.Cancel:
-                    // Cancel forgets the pointer but keeps ss, and ss is cleared only on Up.
+                    // Cancel forgets the pointer and, as Up does, releases the marker.
                     _activePointerId = InvalidPointerId;
+                    ss = 0;
                     break;
                 case MotionEventActions.PointerUp:
                     {
@@ -549,7 +550,8 @@ namespace SCODIAC
                 alpha2 = Math.Round(angle22 - angle44, 1);
                 alpha2 = Math.Abs(alpha2);
                 // x is the height at which the line through markers 4 and 8 is drawn to meet the
-                // left edge. Markers in the same column give the height of marker 4's point.
+                // left edge. The horizontal run is from marker 4's point to the left edge. Markers
+                // in the same column give the height of marker 4's point.
                 if (sx4 == sx8)
                 {
                     x = sy4 + thirdx;
@@ -562,7 +564,7 @@ namespace SCODIAC
                         // marker 4's own height.
                         if (yy2 != 0)
                         {
-                            x = Convert.ToDouble(sx4 / yy2);
+                            x = Convert.ToDouble((sx4 + thirdx) / yy2);
                         }
                         else
                         {
@@ -577,7 +579,7 @@ namespace SCODIAC
                         {
                             if (yy2 != 0)
                             {
-                                x = Convert.ToDouble(sx4 / yy2);
+                                x = Convert.ToDouble((sx4 + thirdx) / yy2);
                             }
                             else
                             {

@@ -38,6 +38,20 @@ namespace SCODIAC.Tests
         }
 
         [Fact]
+        public void CernyRotationUnderALevelUpperEdge()
+        {
+            Open("M2");
+
+            // Left pedicle marker right 100 in the start layout: the foot points 532 and 648 lie 148
+            // and 48 in from the anchors 384 and 696, b = 50; z = s = 384: Th. = atan(50 / 192) =
+            // 14.6°, L. = atan(50 / 288) = 9.8°.
+            string screen = Run("drag 400 1200 500 1200");
+
+            Assert.Contains("text \"Cerny Th. α = 14.6°\"", screen);
+            Assert.Contains("text \"Cerny L. α = 9.8°\"", screen);
+        }
+
+        [Fact]
         public void MethodRowChoosesStokesAtALevelPerdriolleOrCerny()
         {
             Open("M2");
