@@ -702,8 +702,8 @@ namespace SCODIAC
         /// <summary>
         /// alpha1 is the angle of the line from the horizontal: atan(d/d2) with d the vertical and
         /// d2 the horizontal span, turned into degrees with no sign and rounded to 0.1. For
-        /// example, d=30 and d2=40 give atan(0.75) = 36.87°, which is 36.9. If d2 is 0, the result
-        /// is 0 rather than 90.
+        /// example, d=30 and d2=40 give atan(0.75) = 36.87°, which is 36.9. If d2 is 0, the line
+        /// is vertical and the result is 90.
         /// </summary>
         public void ca1(double d, double d2)
         {
@@ -713,7 +713,7 @@ namespace SCODIAC
             }
             else
             {
-                this.alpha1 = 0;
+                this.alpha1 = Math.PI / 2;
             }
             this.alpha1 = this.alpha1 * 180 / Math.PI;
             this.alpha1 = (Math.Round((Math.Abs(this.alpha1)), 1));
@@ -730,7 +730,7 @@ namespace SCODIAC
             }
             else
             {
-                this.alpha2 = 0;
+                this.alpha2 = Math.PI / 2;
             }
             this.alpha2 = this.alpha2 * 180 / Math.PI;
             this.alpha2 = (Math.Round((Math.Abs(this.alpha2)), 1));

@@ -100,10 +100,10 @@ namespace SCODIAC.Tests
             Open("M5");
 
             // Marker 4 right 100 over a drop of 192: TKp = atan(100/192) = 27.5°; CIp = atan(96/312)
-            // = 17.1° from the start.
+            // = 17.1° and HPp = 90° (markers 2 and 9 in one column) from the start.
             string screen = Run("drag 900 800 1000 800");
 
-            Assert.Contains("text \"HPp=0°\"", screen);
+            Assert.Contains("text \"HPp=90°\"", screen);
             Assert.Contains("text \"CIp=17.1°\"", screen);
             Assert.Contains("text \"TKp=27.5°\"", screen);
             Assert.Contains("text \"LLp=0°\"", screen);
