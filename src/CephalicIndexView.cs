@@ -102,7 +102,7 @@ namespace SCODIAC
                         // cy-(n-1)*ci, stacked upward from the bar. With ci 200 and cy 1800,
                         // swatch 1 covers 1600..1800 and swatch 6 covers 600..800. Swatches only
                         // react while ChooseC is open.
-                        if ((double)_lastTouchX > (double)cx && ((double)_lastTouchX < ((double)cx + (double)ci) && ((double)_lastTouchY > ((double)cy - (double)ci) && (double)_lastTouchY < (double)cy)) && ChooseC)
+                        if (_lastTouchX > cx && (_lastTouchX < (cx + ci) && (_lastTouchY > (cy - ci) && _lastTouchY < cy)) && ChooseC)
                         {
                             try
                             {
@@ -123,7 +123,7 @@ namespace SCODIAC
                             }
                         }
                         else
-                        if ((double)_lastTouchX > (double)cx && ((double)_lastTouchX < ((double)cx + (double)ci) && ((double)_lastTouchY > ((double)cy - 2 * (double)ci) && (double)_lastTouchY < ((double)cy - (double)ci))) && ChooseC)
+                        if (_lastTouchX > cx && (_lastTouchX < (cx + ci) && (_lastTouchY > (cy - 2 * ci) && _lastTouchY < (cy - ci))) && ChooseC)
                         {
                             try
                             {
@@ -141,7 +141,7 @@ namespace SCODIAC
                             }
                         }
                         else
-                        if ((double)_lastTouchX > (double)cx && ((double)_lastTouchX < ((double)cx + (double)ci) && ((double)_lastTouchY > ((double)cy - 3 * (double)ci) && (double)_lastTouchY < ((double)cy - 2 * (double)ci))) && ChooseC)
+                        if (_lastTouchX > cx && (_lastTouchX < (cx + ci) && (_lastTouchY > (cy - 3 * ci) && _lastTouchY < (cy - 2 * ci))) && ChooseC)
                         {
                             try
                             {
@@ -159,7 +159,7 @@ namespace SCODIAC
                             }
                         }
                         else
-                        if ((double)_lastTouchX > (double)cx && ((double)_lastTouchX < ((double)cx + (double)ci) && ((double)_lastTouchY > ((double)cy - 4 * (double)ci) && (double)_lastTouchY < ((double)cy - 3 * (double)ci))) && ChooseC)
+                        if (_lastTouchX > cx && (_lastTouchX < (cx + ci) && (_lastTouchY > (cy - 4 * ci) && _lastTouchY < (cy - 3 * ci))) && ChooseC)
                         {
                             try
                             {
@@ -177,7 +177,7 @@ namespace SCODIAC
                             }
                         }
                         else
-                        if ((double)_lastTouchX > (double)cx && ((double)_lastTouchX < ((double)cx + (double)ci) && ((double)_lastTouchY > ((double)cy - 5 * (double)ci) && (double)_lastTouchY < ((double)cy - 4 * (double)ci))) && ChooseC)
+                        if (_lastTouchX > cx && (_lastTouchX < (cx + ci) && (_lastTouchY > (cy - 5 * ci) && _lastTouchY < (cy - 4 * ci))) && ChooseC)
                         {
                             try
                             {
@@ -195,7 +195,7 @@ namespace SCODIAC
                             }
                         }
                         else
-                        if ((double)_lastTouchX > (double)cx && ((double)_lastTouchX < ((double)cx + (double)ci) && ((double)_lastTouchY > ((double)cy - 6 * (double)ci) && (double)_lastTouchY < ((double)cy - 5 * (double)ci))) && ChooseC)
+                        if (_lastTouchX > cx && (_lastTouchX < (cx + ci) && (_lastTouchY > (cy - 6 * ci) && _lastTouchY < (cy - 5 * ci))) && ChooseC)
                         {
                             try
                             {
@@ -213,7 +213,7 @@ namespace SCODIAC
                             }
                         }
                         else
-                        if ((double)_lastTouchX > ((double)cx - ci) && ((double)_lastTouchX < ((double)cx) && ((double)_lastTouchY > ((double)cy - ci) && (double)_lastTouchY < ((double)cy))) && ChooseS)
+                        if (_lastTouchX > (cx - ci) && (_lastTouchX < cx && (_lastTouchY > (cy - ci) && _lastTouchY < cy)) && ChooseS)
                         {
                             try
                             {
@@ -230,7 +230,7 @@ namespace SCODIAC
                             }
                         }
                         else
-                        if ((double)_lastTouchX > ((double)cx - ci) && ((double)_lastTouchX < ((double)cx) && ((double)_lastTouchY > ((double)cy - 2 * ci) && (double)_lastTouchY < ((double)cy - ci))) && ChooseS)
+                        if (_lastTouchX > (cx - ci) && (_lastTouchX < cx && (_lastTouchY > (cy - 2 * ci) && _lastTouchY < (cy - ci))) && ChooseS)
                         {
                             try
                             {
@@ -247,7 +247,7 @@ namespace SCODIAC
                             }
                         }
                         else
-                        if ((double)_lastTouchX > ((double)cx - ci) && ((double)_lastTouchX < ((double)cx) && ((double)_lastTouchY > ((double)cy - 3 * ci) && (double)_lastTouchY < ((double)cy - 2 * ci))) && ChooseS)
+                        if (_lastTouchX > (cx - ci) && (_lastTouchX < cx && (_lastTouchY > (cy - 3 * ci) && _lastTouchY < (cy - 2 * ci))) && ChooseS)
                         {
                             try
                             {
@@ -264,63 +264,63 @@ namespace SCODIAC
                             }
                         }
                         else
-                        if ((double)_lastTouchX > sx1 && ((double)_lastTouchX < (sx1 + icony) && ((double)_lastTouchY > (sy1 - 2 * thirdx) && (double)_lastTouchY < (sy1 + 2 * thirdx))))
+                        if (_lastTouchX > sx1 && (_lastTouchX < (sx1 + icony) && (_lastTouchY > (sy1 - 2 * thirdx) && _lastTouchY < (sy1 + 2 * thirdx))))
                         {
                             ss = 1;
                             ChooseC = false;
                             ChooseS = false;
                         }
                         else
-                            if ((double)_lastTouchX > (double)sx2 && ((double)_lastTouchX < (sx2 + icony) && ((double)_lastTouchY > (sy2 - 2 * thirdx) && (double)_lastTouchY < (sy2 + 2 * thirdx))))
+                            if (_lastTouchX > sx2 && (_lastTouchX < (sx2 + icony) && (_lastTouchY > (sy2 - 2 * thirdx) && _lastTouchY < (sy2 + 2 * thirdx))))
                         {
                             ss = 2;
                             ChooseC = false;
                             ChooseS = false;
                         }
                         else
-                            if ((double)_lastTouchX > (double)sx3 && ((double)_lastTouchX < (sx3 + icony) && ((double)_lastTouchY > (sy3 + 4 * thirdx) && (double)_lastTouchY < (sy3 + 8 * thirdx))))
+                            if (_lastTouchX > sx3 && (_lastTouchX < (sx3 + icony) && (_lastTouchY > (sy3 + 4 * thirdx) && _lastTouchY < (sy3 + 8 * thirdx))))
                         {
                             ss = 3;
                             ChooseC = false;
                             ChooseS = false;
                         }
                         else
-                            if ((double)_lastTouchX > (double)sx4 && ((double)_lastTouchX < (sx4 + icony) && ((double)_lastTouchY > (sy4 + 4 * thirdx) && (double)_lastTouchY < (sy4 + 8 * thirdx))))
+                            if (_lastTouchX > sx4 && (_lastTouchX < (sx4 + icony) && (_lastTouchY > (sy4 + 4 * thirdx) && _lastTouchY < (sy4 + 8 * thirdx))))
                         {
                             ss = 4;
                             ChooseC = false;
                             ChooseS = false;
                         }
                         else
-                            if ((double)_lastTouchX > (double)sx5 && ((double)_lastTouchX < (sx5 + icony) && ((double)_lastTouchY > (sy5 + 4 * thirdx) && (double)_lastTouchY < (sy5 + 8 * thirdx))))
+                            if (_lastTouchX > sx5 && (_lastTouchX < (sx5 + icony) && (_lastTouchY > (sy5 + 4 * thirdx) && _lastTouchY < (sy5 + 8 * thirdx))))
                         {
                             ss = 5;
                             ChooseC = false;
                             ChooseS = false;
                         }
                         else
-                            if ((double)_lastTouchX > (double)sx6 && ((double)_lastTouchX < (sx6 + icony) && ((double)_lastTouchY > (sy6 + 4 * thirdx) && (double)_lastTouchY < (sy6 + 8 * thirdx))))
+                            if (_lastTouchX > sx6 && (_lastTouchX < (sx6 + icony) && (_lastTouchY > (sy6 + 4 * thirdx) && _lastTouchY < (sy6 + 8 * thirdx))))
                         {
                             ss = 6;
                             ChooseC = false;
                             ChooseS = false;
                         }
                         else
-                            if ((double)_lastTouchX > (double)sx7 && ((double)_lastTouchX < (sx7 + icony) && ((double)_lastTouchY > (sy7 + 4 * thirdx) && (double)_lastTouchY < (sy7 + 8 * thirdx))))
+                            if (_lastTouchX > sx7 && (_lastTouchX < (sx7 + icony) && (_lastTouchY > (sy7 + 4 * thirdx) && _lastTouchY < (sy7 + 8 * thirdx))))
                         {
                             ss = 7;
                             ChooseC = false;
                             ChooseS = false;
                         }
                         else
-                            if ((double)_lastTouchX > (double)sx8 && ((double)_lastTouchX < (sx8 + icony) && ((double)_lastTouchY > (sy8 - 2 * thirdx) && (double)_lastTouchY < (sy8 + 2 * thirdx))))
+                            if (_lastTouchX > sx8 && (_lastTouchX < (sx8 + icony) && (_lastTouchY > (sy8 - 2 * thirdx) && _lastTouchY < (sy8 + 2 * thirdx))))
                         {
                             ss = 8;
                             ChooseC = false;
                             ChooseS = false;
                         }
                         else
-                            if ((double)_lastTouchX > (double)cx && ((double)_lastTouchX < ((double)cx + (double)ci) && ((double)_lastTouchY > (double)cy && (double)_lastTouchY < ((double)cy + (double)ci))))
+                            if (_lastTouchX > cx && (_lastTouchX < (cx + ci) && (_lastTouchY > cy && _lastTouchY < (cy + ci))))
                         {
                             if (!ChooseC)
                             {
@@ -336,7 +336,7 @@ namespace SCODIAC
 
                         else
 
-                        if ((double)_lastTouchX > ((double)cx - (double)ci) && ((double)_lastTouchX < (double)cx && ((double)_lastTouchY > (double)cy && (double)_lastTouchY < ((double)cy + (double)ci))))
+                        if (_lastTouchX > (cx - ci) && (_lastTouchX < cx && (_lastTouchY > cy && _lastTouchY < (cy + ci))))
                         {
                             if (!ChooseS)
                             {

@@ -63,29 +63,28 @@ namespace SCODIAC
             ToolP.SetStyle(Android.Graphics.Paint.Style.Stroke);
             // Values 1..6 pick the tool colour in the same order as the C1..C6 dots. Any other
             // value leaves the default colour of a new Paint.
-            int a = Convert.ToInt32(coll2);
-            if (a == 1)
+            if (coll2 == 1)
             { ToolP.Color = Color.Green; }
-            if (a == 2)
+            if (coll2 == 2)
             { ToolP.Color = Color.Black; }
-            if (a == 3)
+            if (coll2 == 3)
             {
                 ToolP.Color = Color.Cyan;
             }
-            if (a == 4)
+            if (coll2 == 4)
             {
                 ToolP.Color = Color.Yellow;
             }
-            if (a == 5)
+            if (coll2 == 5)
             {
                 ToolP.Color = Color.Red;
             }
-            if (a == 6)
+            if (coll2 == 6)
             {
                 ToolP.Color = Color.WhiteSmoke;
             }
 
-            ToolP.StrokeWidth = Convert.ToInt32(coll1);
+            ToolP.StrokeWidth = coll1;
 
             C = new Android.Graphics.Paint();
             C.AntiAlias = true;
@@ -227,25 +226,25 @@ namespace SCODIAC
             }
             // The black outline pass must come before the colour pass. Outlines use radius/2.15
             // and colours radius/2.25, so with radius 100 a ring of about 2 px stays visible.
-            c.DrawCircle(width - radius / 2, height - 1.75f * radius, radius / (float)2.15, C);
-            c.DrawCircle(width - radius / 2, height - 2.75f * radius, radius / (float)2.15, C);
-            c.DrawCircle(width - radius / 2, height - 3.75f * radius, radius / (float)2.15, C);
+            c.DrawCircle(width - radius / 2, height - 1.75f * radius, radius / 2.15f, C);
+            c.DrawCircle(width - radius / 2, height - 2.75f * radius, radius / 2.15f, C);
+            c.DrawCircle(width - radius / 2, height - 3.75f * radius, radius / 2.15f, C);
 
-            c.DrawCircle(width - radius / 2, height - 4.75f * radius, radius / (float)2.15, C);
-            c.DrawCircle(width - radius / 2, height - 5.75f * radius, radius / (float)2.15, C);
+            c.DrawCircle(width - radius / 2, height - 4.75f * radius, radius / 2.15f, C);
+            c.DrawCircle(width - radius / 2, height - 5.75f * radius, radius / 2.15f, C);
 
-            c.DrawCircle(width - radius / 2, height - 6.75f * radius, radius / (float)2.15, C);
+            c.DrawCircle(width - radius / 2, height - 6.75f * radius, radius / 2.15f, C);
 
             // Bottom to top, C1..C6 are in the same order as the coll2 values 1..6 that Start maps
             // to ToolP.
-            c.DrawCircle(width - radius / 2, height - 1.75f * radius, radius / (float)2.25, C1);
-            c.DrawCircle(width - radius / 2, height - 2.75f * radius, radius / (float)2.25, C2);
-            c.DrawCircle(width - radius / 2, height - 3.75f * radius, radius / (float)2.25, C3);
+            c.DrawCircle(width - radius / 2, height - 1.75f * radius, radius / 2.25f, C1);
+            c.DrawCircle(width - radius / 2, height - 2.75f * radius, radius / 2.25f, C2);
+            c.DrawCircle(width - radius / 2, height - 3.75f * radius, radius / 2.25f, C3);
 
-            c.DrawCircle(width - radius / 2, height - 4.75f * radius, radius / (float)2.25, C4);
-            c.DrawCircle(width - radius / 2, height - 5.75f * radius, radius / (float)2.25, C5);
+            c.DrawCircle(width - radius / 2, height - 4.75f * radius, radius / 2.25f, C4);
+            c.DrawCircle(width - radius / 2, height - 5.75f * radius, radius / 2.25f, C5);
 
-            c.DrawCircle(width - radius / 2, height - 6.75f * radius, radius / (float)2.25, C6);
+            c.DrawCircle(width - radius / 2, height - 6.75f * radius, radius / 2.25f, C6);
         }
 
         /// <summary>

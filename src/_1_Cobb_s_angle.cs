@@ -460,10 +460,9 @@ namespace SCODIAC
                     sx4 = width - iconx * 3 / 2;
                     sx5 = iconx / 2;
                     sx6 = width - iconx * 3 / 2;
-                    // Integer division happens before the conversion, so the text size is
-                    // height/32 rounded down.
-                    Tools.TextP.TextSize = Convert.ToInt32(height / 32);
-                    Tools.TextBlack.TextSize = Convert.ToInt32(height / 32);
+                    // The integer division makes the text size height/32 rounded down.
+                    Tools.TextP.TextSize = height / 32;
+                    Tools.TextBlack.TextSize = height / 32;
                     start = false;
                 }
 
@@ -502,10 +501,10 @@ namespace SCODIAC
 
                 //Отрисовка
                 //окна
-                canvas.DrawRect(0, height - (float)(height * 0.115f), width, height, Tools.C);
+                canvas.DrawRect(0, height - (height * 0.115f), width, height, Tools.C);
                 // The black panel is drawn slightly shorter than the coloured one, which leaves a
                 // thin border of Tools.C along its top.
-                canvas.DrawRect(0, height - (float)(height * 0.112f), width, height, Tools.Black);
+                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Black);
 
                 //текст
                 canvas.DrawText("Cobb's angle:", halfy, (height - icony * 1.6f), Tools.TextBlack);                
@@ -541,7 +540,7 @@ namespace SCODIAC
                 // on each redraw.
                 Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(Context);
                 alert.SetTitle("Error loading image, restart app");
-                alert.SetMessage(e.Message.ToString());
+                alert.SetMessage(e.Message);
                 alert.SetPositiveButton("Ok", (senderAlert, args) =>
                 {
                     Context.StartActivity(typeof(MainActivity));

@@ -54,8 +54,8 @@ namespace SCODIAC
             switch (actions)
             {
                 case MotionEventActions.Down:
-                    _lastTouchX = (float)ev.GetX();
-                    _lastTouchY = (float)ev.GetY();
+                    _lastTouchX = ev.GetX();
+                    _lastTouchY = ev.GetY();
                     _activePointerId = ev.GetPointerId(0);
                     // Picker rows are tested before markers, so while a picker is open a tap on a
                     // row wins over a marker under it. Colour rows stack upward from cy in steps
@@ -418,10 +418,10 @@ namespace SCODIAC
 
 
                 //Face
-                canvas.DrawRect(0, height - (float)(height * 0.115f), width, height, Tools.C);
+                canvas.DrawRect(0, height - (height * 0.115f), width, height, Tools.C);
                 // A thin band of Tools.C shows above the black bar: 0.115 minus 0.112 of the
                 // height, which is 6 px at height 2000.
-                canvas.DrawRect(0, height - (float)(height * 0.112f), width, height, Tools.Black);
+                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Black);
                 // Guide lines run from each marker's anchor to the centre column at x = sx8 +
                 // thirdx. Their anchor offsets are the same ones Angles measures from.
                 canvas.DrawLine(sx1 + 5 * thirdx, sy1 + halfy, sx8 + thirdx, sy1 + halfy, Tools.ToolP);

@@ -117,7 +117,7 @@ namespace SCODIAC
                     // The colour rows sit in the column cx to cx+ci and stack upwards from cy, one
                     // row of height ci each: row 1 spans cy-ci to cy, row 2 spans cy-2ci to cy-ci,
                     // and so on. They only react while the colour chooser is open.
-                    if ((double)_lastTouchX > (double)cx && (double)_lastTouchX < (double)(cx + ci) && (double)_lastTouchY > (double)(cy - ci) && (double)_lastTouchY < (double)cy && ChooseC) //change to black(1)
+                    if (_lastTouchX > cx && _lastTouchX < (cx + ci) && _lastTouchY > (cy - ci) && _lastTouchY < cy && ChooseC) //change to black(1)
                     {
                         try
                         {
@@ -137,7 +137,7 @@ namespace SCODIAC
                     }
 
 
-                    else if ((double)_lastTouchX > (double)cx && (double)_lastTouchX < (double)(cx + ci) && (double)_lastTouchY > (double)(cy - 2 * ci) && (double)_lastTouchY < (double)(cy - ci) && ChooseC) //change to red(2)
+                    else if (_lastTouchX > cx && _lastTouchX < (cx + ci) && _lastTouchY > (cy - 2 * ci) && _lastTouchY < (cy - ci) && ChooseC) //change to red(2)
                     {
                         try
                         {
@@ -152,7 +152,7 @@ namespace SCODIAC
 
                     }
 
-                    else if ((double)_lastTouchX > (double)cx && (double)_lastTouchX < (double)(cx + ci) && (double)_lastTouchY > (double)(cy - 3 * ci) && (double)_lastTouchY < (double)(cy - 2 * ci) && ChooseC) //change to blue(3)
+                    else if (_lastTouchX > cx && _lastTouchX < (cx + ci) && _lastTouchY > (cy - 3 * ci) && _lastTouchY < (cy - 2 * ci) && ChooseC) //change to blue(3)
                     {
                         try
                         {
@@ -167,7 +167,7 @@ namespace SCODIAC
 
                     }
 
-                    else if ((double)_lastTouchX > (double)cx && (double)_lastTouchX < (double)(cx + ci) && (double)_lastTouchY > (double)(cy - 4 * ci) && (double)_lastTouchY < (double)(cy - 3 * ci) && ChooseC) //change to yellow(4)
+                    else if (_lastTouchX > cx && _lastTouchX < (cx + ci) && _lastTouchY > (cy - 4 * ci) && _lastTouchY < (cy - 3 * ci) && ChooseC) //change to yellow(4)
                     {
                         try
                         {
@@ -182,7 +182,7 @@ namespace SCODIAC
 
                     }
 
-                    else if ((double)_lastTouchX > (double)cx && (double)_lastTouchX < (double)(cx + ci) && (double)_lastTouchY > (double)(cy - 5 * ci) && (double)_lastTouchY < (double)(cy - 4 * ci) && ChooseC) //change to orange(5)
+                    else if (_lastTouchX > cx && _lastTouchX < (cx + ci) && _lastTouchY > (cy - 5 * ci) && _lastTouchY < (cy - 4 * ci) && ChooseC) //change to orange(5)
                     {
                         try
                         {
@@ -197,7 +197,7 @@ namespace SCODIAC
 
                     }
 
-                    else if ((double)_lastTouchX > (double)cx && (double)_lastTouchX < (double)(cx + ci) && (double)_lastTouchY > (double)(cy - 6 * ci) && (double)_lastTouchY < (double)(cy - 5 * ci) && ChooseC) //change to green(6)
+                    else if (_lastTouchX > cx && _lastTouchX < (cx + ci) && _lastTouchY > (cy - 6 * ci) && _lastTouchY < (cy - 5 * ci) && ChooseC) //change to green(6)
                     {
                         try
                         {
@@ -212,7 +212,7 @@ namespace SCODIAC
 
                     }
 
-                    else if ((double)_lastTouchX > (double)(cx - ci) && (double)_lastTouchX < (double)cx && (double)_lastTouchY > (double)(cy - ci) && (double)_lastTouchY < (double)cy && ChooseS)
+                    else if (_lastTouchX > (cx - ci) && _lastTouchX < cx && _lastTouchY > (cy - ci) && _lastTouchY < cy && ChooseS)
                     {
                         try
                         {
@@ -227,7 +227,7 @@ namespace SCODIAC
 
                     }
 
-                    else if ((double)_lastTouchX > (double)(cx - ci) && (double)_lastTouchX < (double)cx && (double)_lastTouchY > (double)(cy - 2 * ci) && (double)_lastTouchY < (double)(cy - ci) && ChooseS)
+                    else if (_lastTouchX > (cx - ci) && _lastTouchX < cx && _lastTouchY > (cy - 2 * ci) && _lastTouchY < (cy - ci) && ChooseS)
 
                     {
                         try
@@ -242,7 +242,7 @@ namespace SCODIAC
 
                     }
 
-                    else if ((double)_lastTouchX > (double)(cx - ci) && (double)_lastTouchX < (double)cx && (double)_lastTouchY > (double)(cy - 3 * ci) && (double)_lastTouchY < (double)(cy - 2 * ci) && ChooseS)
+                    else if (_lastTouchX > (cx - ci) && _lastTouchX < cx && _lastTouchY > (cy - 3 * ci) && _lastTouchY < (cy - 2 * ci) && ChooseS)
 
                     {
                         try
@@ -258,98 +258,98 @@ namespace SCODIAC
 
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx1 - 2 * thirdx) && (double)_lastTouchX < (double)(sx1 + 2 * thirdx) && (double)_lastTouchY > (double)(sy1) && (double)_lastTouchY < (double)(sy1 + icony) && !rotation) // Moving the points
+                    else if (_lastTouchX > (sx1 - 2 * thirdx) && _lastTouchX < (sx1 + 2 * thirdx) && _lastTouchY > sy1 && _lastTouchY < (sy1 + icony) && !rotation) // Moving the points
                     {
                         // ss records which marker Move should shift. 0 means none.
                         ss = 1;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx2 + 4 * thirdx) && (double)_lastTouchX < (double)(sx2 + 8 * thirdx) && (double)_lastTouchY > (double)(sy2) && (double)_lastTouchY < (double)(sy2 + icony) && !rotation)
+                    else if (_lastTouchX > (sx2 + 4 * thirdx) && _lastTouchX < (sx2 + 8 * thirdx) && _lastTouchY > sy2 && _lastTouchY < (sy2 + icony) && !rotation)
                     {
                         ss = 2;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx3 + 4 * thirdx) && (double)_lastTouchX < (double)(sx3 + 8 * thirdx) && (double)_lastTouchY > (double)(sy3) && (double)_lastTouchY < (double)(sy3 + icony) && !rotation)
+                    else if (_lastTouchX > (sx3 + 4 * thirdx) && _lastTouchX < (sx3 + 8 * thirdx) && _lastTouchY > sy3 && _lastTouchY < (sy3 + icony) && !rotation)
                     {
                         ss = 3;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx4 + 4 * thirdx) && (double)_lastTouchX < (double)(sx4 + 8 * thirdx) && (double)_lastTouchY > (double)(sy4) && (double)_lastTouchY < (double)(sy4 + icony) && !rotation)
+                    else if (_lastTouchX > (sx4 + 4 * thirdx) && _lastTouchX < (sx4 + 8 * thirdx) && _lastTouchY > sy4 && _lastTouchY < (sy4 + icony) && !rotation)
                     {
                         ss = 4;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx5 + 4 * thirdx) && (double)_lastTouchX < (double)(sx5 + 8 * thirdx) && (double)_lastTouchY > (double)(sy5) && (double)_lastTouchY < (double)(sy5 + icony) && !rotation)
+                    else if (_lastTouchX > (sx5 + 4 * thirdx) && _lastTouchX < (sx5 + 8 * thirdx) && _lastTouchY > sy5 && _lastTouchY < (sy5 + icony) && !rotation)
                     {
                         ss = 5;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx6 + 4 * thirdx) && (double)_lastTouchX < (double)(sx6 + 8 * thirdx) && (double)_lastTouchY > (double)(sy6) && (double)_lastTouchY < (double)(sy6 + icony) && !rotation)
+                    else if (_lastTouchX > (sx6 + 4 * thirdx) && _lastTouchX < (sx6 + 8 * thirdx) && _lastTouchY > sy6 && _lastTouchY < (sy6 + icony) && !rotation)
                     {
                         ss = 6;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx7 + 4 * thirdx) && (double)_lastTouchX < (double)(sx7 + 8 * thirdx) && (double)_lastTouchY > (double)(sy7) && (double)_lastTouchY < (double)(sy7 + icony) && !rotation)
+                    else if (_lastTouchX > (sx7 + 4 * thirdx) && _lastTouchX < (sx7 + 8 * thirdx) && _lastTouchY > sy7 && _lastTouchY < (sy7 + icony) && !rotation)
                     {
                         ss = 7;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx8 + 4 * thirdx) && (double)_lastTouchX < (double)(sx8 + 8 * thirdx) && (double)_lastTouchY > (double)(sy8) && (double)_lastTouchY < (double)(sy8 + icony) && !rotation)
+                    else if (_lastTouchX > (sx8 + 4 * thirdx) && _lastTouchX < (sx8 + 8 * thirdx) && _lastTouchY > sy8 && _lastTouchY < (sy8 + icony) && !rotation)
                     {
                         ss = 8;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx9) && (double)_lastTouchX < (double)(sx9 + icony) && (double)_lastTouchY > (double)(sy9 - 2 * thirdx) && (double)_lastTouchY < (double)(sy9 + 2 * thirdx) && !rotation)
+                    else if (_lastTouchX > sx9 && _lastTouchX < (sx9 + icony) && _lastTouchY > (sy9 - 2 * thirdx) && _lastTouchY < (sy9 + 2 * thirdx) && !rotation)
                     {
                         ss = 9;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx1 + 4 * thirdx) && (double)_lastTouchX < (double)(sx1 + 8 * thirdx) && (double)_lastTouchY > (double)(sy1) && (double)_lastTouchY < (double)(sy1 + icony) && rotation)
+                    else if (_lastTouchX > (sx1 + 4 * thirdx) && _lastTouchX < (sx1 + 8 * thirdx) && _lastTouchY > sy1 && _lastTouchY < (sy1 + icony) && rotation)
                     {
                         ss = 1;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx2 - 2 * thirdx) && (double)_lastTouchX < (double)(sx2 + 2 * thirdx) && (double)_lastTouchY > (double)(sy2) && (double)_lastTouchY < (double)(sy2 + icony) && rotation)
+                    else if (_lastTouchX > (sx2 - 2 * thirdx) && _lastTouchX < (sx2 + 2 * thirdx) && _lastTouchY > sy2 && _lastTouchY < (sy2 + icony) && rotation)
                     {
                         ss = 2;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx3 - 2 * thirdx) && (double)_lastTouchX < (double)(sx3 + 2 * thirdx) && (double)_lastTouchY > (double)(sy3) && (double)_lastTouchY < (double)(sy3 + icony) && rotation)
+                    else if (_lastTouchX > (sx3 - 2 * thirdx) && _lastTouchX < (sx3 + 2 * thirdx) && _lastTouchY > sy3 && _lastTouchY < (sy3 + icony) && rotation)
                     {
                         ss = 3;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx4 - 2 * thirdx) && (double)_lastTouchX < (double)(sx4 + 2 * thirdx) && (double)_lastTouchY > (double)(sy4) && (double)_lastTouchY < (double)(sy4 + icony) && rotation)
+                    else if (_lastTouchX > (sx4 - 2 * thirdx) && _lastTouchX < (sx4 + 2 * thirdx) && _lastTouchY > sy4 && _lastTouchY < (sy4 + icony) && rotation)
                     {
                         ss = 4;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx5 - 2 * thirdx) && (double)_lastTouchX < (double)(sx5 + 2 * thirdx) && (double)_lastTouchY > (double)(sy5) && (double)_lastTouchY < (double)(sy5 + icony) && rotation)
+                    else if (_lastTouchX > (sx5 - 2 * thirdx) && _lastTouchX < (sx5 + 2 * thirdx) && _lastTouchY > sy5 && _lastTouchY < (sy5 + icony) && rotation)
                     {
                         ss = 5;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx6 - 2 * thirdx) && (double)_lastTouchX < (double)(sx6 + 2 * thirdx) && (double)_lastTouchY > (double)(sy6) && (double)_lastTouchY < (double)(sy6 + icony) && rotation)
+                    else if (_lastTouchX > (sx6 - 2 * thirdx) && _lastTouchX < (sx6 + 2 * thirdx) && _lastTouchY > sy6 && _lastTouchY < (sy6 + icony) && rotation)
                     {
                         ss = 6;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx7 - 2 * thirdx) && (double)_lastTouchX < (double)(sx7 + 2 * thirdx) && (double)_lastTouchY > (double)(sy7) && (double)_lastTouchY < (double)(sy7 + icony) && rotation)
+                    else if (_lastTouchX > (sx7 - 2 * thirdx) && _lastTouchX < (sx7 + 2 * thirdx) && _lastTouchY > sy7 && _lastTouchY < (sy7 + icony) && rotation)
                     {
                         ss = 7;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx8 - 2 * thirdx) && (double)_lastTouchX < (double)(sx8 + 2 * thirdx) && (double)_lastTouchY > (double)(sy8) && (double)_lastTouchY < (double)(sy8 + icony) && rotation)
+                    else if (_lastTouchX > (sx8 - 2 * thirdx) && _lastTouchX < (sx8 + 2 * thirdx) && _lastTouchY > sy8 && _lastTouchY < (sy8 + icony) && rotation)
                     {
                         ss = 8;
                     }
 
-                    else if ((double)_lastTouchX > (double)(sx9) && (double)_lastTouchX < (double)(sx9 + icony) && (double)_lastTouchY > (double)(sy9 - 2 * thirdx) && (double)_lastTouchY < (double)(sy9 + 2 * thirdx) && rotation)
+                    else if (_lastTouchX > sx9 && _lastTouchX < (sx9 + icony) && _lastTouchY > (sy9 - 2 * thirdx) && _lastTouchY < (sy9 + 2 * thirdx) && rotation)
                     {
                         ss = 9;
                     }
 
-                    else if ((double)_lastTouchX > (double)(thirdy / 3 + iconx * 1.2f) && (double)_lastTouchX < (double)(cx - ci) && (double)_lastTouchY > (double)(height - icony * 0.9f) && (double)_lastTouchY < (double)(cy + ci)) //Sides changer
+                    else if (_lastTouchX > (thirdy / 3 + iconx * 1.2f) && _lastTouchX < (cx - ci) && _lastTouchY > (height - icony * 0.9f) && _lastTouchY < (cy + ci)) //Sides changer
                     {
                         if (!rotation)
                         {
@@ -368,7 +368,7 @@ namespace SCODIAC
                         start = true;
                     }
 
-                    else if ((double)_lastTouchX > (double)cx && (double)_lastTouchX < (double)(cx + ci) && (double)_lastTouchY > (double)(cy) && (double)_lastTouchY < (double)(cy + ci)) //Paint chooser
+                    else if (_lastTouchX > cx && _lastTouchX < (cx + ci) && _lastTouchY > cy && _lastTouchY < (cy + ci)) //Paint chooser
                     {
 
                         if (!ChooseC)
@@ -379,7 +379,7 @@ namespace SCODIAC
                         else { ChooseC = false; ChooseS = false; }
                     }
 
-                    else if ((double)_lastTouchX > (double)(cx - ci) && (double)_lastTouchX < (double)cx && (double)_lastTouchY > (double)(cy) && (double)_lastTouchY < (double)(cy + ci))
+                    else if (_lastTouchX > (cx - ci) && _lastTouchX < cx && _lastTouchY > cy && _lastTouchY < (cy + ci))
                     {
 
                         if (!ChooseS)
@@ -607,9 +607,9 @@ namespace SCODIAC
                 Angles();
 
                 //Tools
-                canvas.DrawRect(0, height - (float)(height * 0.115f), width, height, Tools.C); //Field for icons
+                canvas.DrawRect(0, height - (height * 0.115f), width, height, Tools.C); //Field for icons
 
-                canvas.DrawRect(0, height - (float)(height * 0.112f), width, height, Tools.Black); //Line
+                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Black); //Line
 
                 //each line
                 if (!rotation)
@@ -802,27 +802,27 @@ namespace SCODIAC
                     //First angle
                     this.x = (Math.Abs((sx2 + thirdx) - (sx9 + halfy)));
                     this.y = (Math.Abs((sy2 + halfy) - (sy9 + 5 * thirdx)));
-                    ca1((double)this.y, (double)this.x);
+                    ca1(this.y, this.x);
 
                     //Second angle
                     this.x = (Math.Abs((sx2 + thirdx) - (sx1 + 5 * thirdx)));
                     this.y = (Math.Abs((sy1 + halfy) - (sy2 + halfy)));
-                    ca2((double)this.y, (double)this.x);
+                    ca2(this.y, this.x);
 
                     //Third angle
                     this.x = (Math.Abs((sx4 + thirdx) - (sx3 + thirdx)));
                     this.y = (Math.Abs((sy4 + halfy) - (sy3 + halfy)));
-                    ca3((double)this.y, (double)this.x);
+                    ca3(this.y, this.x);
 
                     //Fourth angle
                     this.x = (Math.Abs((sx6 + thirdx) - (sx5 + thirdx)));
                     this.y = (Math.Abs((sy6 + halfy) - (sy5 + halfy)));
-                    ca4((double)this.y, (double)this.x);
+                    ca4(this.y, this.x);
 
                     //Fifth angle
                     this.x = (Math.Abs((sx8 + thirdx) - (sx7 + thirdx)));
                     this.y = (Math.Abs((sy8 + halfy) - (sy7 + halfy)));
-                    ca5((double)this.y, (double)this.x);
+                    ca5(this.y, this.x);
 
 
 
@@ -832,27 +832,27 @@ namespace SCODIAC
                     //First angle
                     this.x = (Math.Abs((sx2 + 5 * thirdx) - (sx9 + halfy)));
                     this.y = (Math.Abs((sy2 + halfy) - (sy9 + 5 * thirdx)));
-                    ca1((double)this.y, (double)this.x);
+                    ca1(this.y, this.x);
 
                     //Second angle
                     this.x = (Math.Abs((sx2 + 5 * thirdx) - (sx1 + thirdx)));
                     this.y = (Math.Abs((sy1 + halfy) - (sy2 + halfy)));
-                    ca2((double)this.y, (double)this.x);
+                    ca2(this.y, this.x);
 
                     //Third angle
                     this.x = (Math.Abs((sx4 + 5 * thirdx) - (sx3 + 5 * thirdx)));
                     this.y = (Math.Abs((sy4 + halfy) - (sy3 + halfy)));
-                    ca3((double)this.y, (double)this.x);
+                    ca3(this.y, this.x);
 
                     //Fourth angle
                     this.x = (Math.Abs((sx6 + 5 * thirdx) - (sx5 + 5 * thirdx)));
                     this.y = (Math.Abs((sy6 + halfy) - (sy5 + halfy)));
-                    ca4((double)this.y, (double)this.x);
+                    ca4(this.y, this.x);
 
                     //Fifth angle
                     this.x = (Math.Abs((sx8 + 5 * thirdx) - (sx7 + 5 * thirdx)));
                     this.y = (Math.Abs((sy8 + halfy) - (sy7 + halfy)));
-                    ca5((double)this.y, (double)this.x);
+                    ca5(this.y, this.x);
                 }
             }
 

@@ -363,9 +363,7 @@ namespace SCODIAC
                     {
                         // The index of the lifting pointer comes from the action's index bits.
                         var pointerIndex =
-                            // ReSharper disable once RedundantCast
                             ((int)ev.Action & (int)MotionEventActions.PointerIndexMask) >>
-                            // ReSharper disable once RedundantCast
                             (int)MotionEventActions.PointerIndexShift;
                         var pointerId = ev.GetPointerId(pointerIndex);
                         if (pointerId == _activePointerId)
@@ -444,8 +442,8 @@ namespace SCODIAC
                 // The black rectangle starts 0.003*height lower than the coloured one, which
                 // leaves a thin coloured rim above the bottom bar. That rim is 6 px at height
                 // 2000.
-                canvas.DrawRect(0, height - (float)(height * 0.115f), width, height, Tools.C);
-                canvas.DrawRect(0, height - (float)(height * 0.112f), width, height, Tools.Black);
+                canvas.DrawRect(0, height - (height * 0.115f), width, height, Tools.C);
+                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Black);
                 // Each line joins a lower marker's point (sx+thirdx, sy+thirdx) to the upper
                 // marker's point (sx+thirdx, sy+5*thirdx). Angles uses the same offsets and must
                 // stay in step with these.
@@ -522,7 +520,7 @@ namespace SCODIAC
                 double yy1 = sy3 + thirdx - (sy7 + thirdx * 5);
                 if (yy1 != 0)
                 {
-                    c = Math.Atan(Convert.ToDouble(xx1) / Convert.ToDouble(yy1));
+                    c = Math.Atan(xx1 / yy1);
                 }
                 else
                 {
@@ -532,7 +530,7 @@ namespace SCODIAC
                 double yy2 = sy4 + thirdx - (sy8 + thirdx * 5);
                 if (yy2 != 0)
                 {
-                    d = Math.Atan(Convert.ToDouble(xx2) / Convert.ToDouble(yy2));
+                    d = Math.Atan(xx2 / yy2);
                 }
                 else
                 {
@@ -564,7 +562,7 @@ namespace SCODIAC
                         // marker 4's own height.
                         if (yy2 != 0)
                         {
-                            x = Convert.ToDouble((sx4 + thirdx) / yy2);
+                            x = (sx4 + thirdx) / yy2;
                         }
                         else
                         {
@@ -579,7 +577,7 @@ namespace SCODIAC
                         {
                             if (yy2 != 0)
                             {
-                                x = Convert.ToDouble((sx4 + thirdx) / yy2);
+                                x = (sx4 + thirdx) / yy2;
                             }
                             else
                             {
@@ -600,7 +598,7 @@ namespace SCODIAC
                 {
                     if (yy1 != 0)
                     {
-                        y = Convert.ToDouble(width - sx3 - thirdx) / yy1;
+                        y = (width - sx3 - thirdx) / yy1;
                     }
                     else
                     {
@@ -613,7 +611,7 @@ namespace SCODIAC
                 {
                     if (yy1 != 0)
                     {
-                        y = Convert.ToDouble(width - sx3 - thirdx) / yy1;
+                        y = (width - sx3 - thirdx) / yy1;
                     }
                     else
                     {
