@@ -486,7 +486,7 @@ namespace SCODIAC
 
                 case MotionEventActions.PointerUp:
                     // Extract the index of the pointer that left the touch sensor
-                    int pointerIndex1 = ((int)ev.Action & 0xff00) >> 8;
+                    int pointerIndex1 = ((int)ev.Action & (int)MotionEventActions.PointerIndexMask) >> (int)MotionEventActions.PointerIndexShift;
 
                     // If the tracked finger lifted, tracking moves to the other pointer. Its
                     // position becomes the new reference, so the marker does not jump.
