@@ -525,13 +525,13 @@ namespace SCODIAC
                 Angles();
 
 
-                // The coloured bar is drawn first and the black bar slightly shorter over it. This
+                // The coloured bar is drawn first and the light bar slightly shorter over it. This
                 // leaves a thin strip (0.3% of the height) in Tools.C along the top edge of the
                 // bar.
                 canvas.DrawRect(0, height - (float)(height * 0.115), width, height, Tools.C);
 
 
-                canvas.DrawRect(0, height - (float)(height * 0.112), width, height, Tools.Black);
+                canvas.DrawRect(0, height - (float)(height * 0.112), width, height, Tools.Panel);
 
                 // Line ends use the same offsets as Angles: x + thirdx, and y + 5*thirdx for up
                 // markers (1, 2, 8) or y + thirdx for down markers. Drawn lines and measured

@@ -42,7 +42,7 @@ namespace SCODIAC
         public static Java.IO.File _dir;
         public static Bitmap Loadmap;
         public static Bitmap Cameramap;
-        public static Android.Graphics.Paint ToolP, TextP, C, C1, C2, C3, C4, C5, C6, L1, L2, L3, Black, TextBlack, ToolBlack, underlines;
+        public static Android.Graphics.Paint ToolP, TextP, C, C1, C2, C3, C4, C5, C6, L1, L2, L3, Panel, TextBlack, ToolBlack, underlines;
         public static bool st;
         public static int color, shit1, shit2, shit3, shit5;
         public static double shit4;
@@ -127,9 +127,9 @@ namespace SCODIAC
             L3.AntiAlias = true;
             L3.StrokeWidth = 10;
 
-            Black = new Android.Graphics.Paint();
-            Black.AntiAlias = true;
-            Black.Color = Color.WhiteSmoke;
+            Panel = new Android.Graphics.Paint();
+            Panel.AntiAlias = true;
+            Panel.Color = Color.WhiteSmoke;
 
             TextBlack = new Android.Graphics.Paint();
             TextBlack.AntiAlias = true;
@@ -292,7 +292,7 @@ namespace SCODIAC
         }
 
         /// <summary>
-        /// Draws the light settings panels. Fills use the paint named Black, which Start sets to
+        /// Draws the light settings panels. Fills use the Panel paint, which Start sets to
         /// WhiteSmoke. With height 1000, h = 50 and h * 3 / 2 is integer 75, so the small panel
         /// spans width-225..width-75 by height-300..height-75.
         /// </summary>
@@ -309,9 +309,9 @@ namespace SCODIAC
             // edge.
             if (stoke)
             {
-                c.DrawRect(width - h * 3 / 2, height - h * 16, width, height - h * 4.5f, Black);
+                c.DrawRect(width - h * 3 / 2, height - h * 16, width, height - h * 4.5f, Panel);
             }
-            c.DrawRect(width - h * 4.5f, height - h * 6, width - h * 3 / 2, height - h * 3 / 2, Black);
+            c.DrawRect(width - h * 4.5f, height - h * 6, width - h * 3 / 2, height - h * 3 / 2, Panel);
         }
     }
 }

@@ -502,9 +502,9 @@ namespace SCODIAC
                 //Отрисовка
                 //окна
                 canvas.DrawRect(0, height - (height * 0.115f), width, height, Tools.C);
-                // The black panel is drawn slightly shorter than the coloured one, which leaves a
+                // The light panel is drawn slightly shorter than the coloured one, which leaves a
                 // thin border of Tools.C along its top.
-                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Black);
+                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Panel);
 
                 //текст
                 canvas.DrawText("Cobb's angle:", halfy, (height - icony * 1.6f), Tools.TextBlack);                

@@ -789,7 +789,7 @@ namespace SCODIAC
                 // Two overlapping rectangles draw a bottom bar with a thin border in Tools.C. The
                 // first bar is 0.3 % of the height taller than the second.
                 canvas.DrawRect(0, height - height*0.115f, width, height, Tools.C);
-                canvas.DrawRect(0, height - height*0.112f, width, height, Tools.Black);
+                canvas.DrawRect(0, height - height*0.112f, width, height, Tools.Panel);
                 canvas.DrawLine(sx1 + 5 * thirdx, sy1 + halfy, sx2 + thirdx, sy2 + halfy, Tools.ToolP);
                 canvas.DrawLine(sx1 + 5 * thirdx, sy1 + halfy, sx3 + 5 * thirdx, sy3 + halfy, Tools.ToolP);
                 canvas.DrawLine(sx3 + 5 * thirdx, sy3 + halfy, sx4 + thirdx, sy4 + halfy, Tools.ToolP);
@@ -844,7 +844,7 @@ namespace SCODIAC
                 {
 
                     canvas.DrawRect(0, height - height*0.2f, width, height - height*0.115f, Tools.C);
-                    canvas.DrawRect(0, height - height*0.197f, width, height - height*0.115f, Tools.Black);
+                    canvas.DrawRect(0, height - height*0.197f, width, height - height*0.115f, Tools.Panel);
 
                     canvas.DrawText("Stokes", width - width * 0.9f, height - height*0.14f, Tools.TextBlack);
                     canvas.DrawText("Perdriolle", width - width * 0.62f, height - height*0.14f, Tools.TextBlack);
@@ -853,7 +853,7 @@ namespace SCODIAC
                     if (Stokes)
                     {
                         canvas.DrawRect(0, height - height*0.85f, width * 0.280f, height - height*0.2f, Tools.C);
-                        canvas.DrawRect(0, height - height*0.847f, width * 0.277f, height - height*0.2f, Tools.Black);
+                        canvas.DrawRect(0, height - height*0.847f, width * 0.277f, height - height*0.2f, Tools.Panel);
 
                         canvas.DrawText("T4", width - width * 0.9f, height - height * 0.21f, Tools.TextBlack);
                         canvas.DrawText("T5", width - width * 0.9f, height - height * 0.26f, Tools.TextBlack);

@@ -421,10 +421,10 @@ namespace SCODIAC
                 // marker positions just drawn.
                 Angles();
 
-                // The coloured band starts slightly higher than the black band drawn over it. Only
+                // The coloured band starts slightly higher than the light band drawn over it. Only
                 // a thin strip (0.003 of the height) of Tools.C stays visible as a top border.
                 canvas.DrawRect(0, height - (height * 0.115f), width, height, Tools.C);
-                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Black);
+                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Panel);
 
                 // Each line is drawn at sx+thirdx, from just below its marker's y up to the top
                 // edge of the canvas.

@@ -419,9 +419,9 @@ namespace SCODIAC
 
                 //Face
                 canvas.DrawRect(0, height - (height * 0.115f), width, height, Tools.C);
-                // A thin band of Tools.C shows above the black bar: 0.115 minus 0.112 of the
+                // A thin band of Tools.C shows above the light bar: 0.115 minus 0.112 of the
                 // height, which is 6 px at height 2000.
-                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Black);
+                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Panel);
                 // Guide lines run from each marker's anchor to the centre column at x = sx8 +
                 // thirdx. Their anchor offsets are the same ones Angles measures from.
                 canvas.DrawLine(sx1 + 5 * thirdx, sy1 + halfy, sx8 + thirdx, sy1 + halfy, Tools.ToolP);

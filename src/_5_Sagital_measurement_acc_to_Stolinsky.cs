@@ -609,7 +609,7 @@ namespace SCODIAC
                 //Tools
                 canvas.DrawRect(0, height - (height * 0.115f), width, height, Tools.C); //Field for icons
 
-                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Black); //Line
+                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Panel); //Line
 
                 //each line
                 if (!rotation)

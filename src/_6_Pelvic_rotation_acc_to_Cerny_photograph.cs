@@ -375,10 +375,10 @@ namespace SCODIAC
                 
                 
                 Angles();
-                // The black rectangle starts slightly lower than the coloured one, which leaves a
+                // The light rectangle starts slightly lower than the coloured one, which leaves a
                 // thin coloured strip along the top edge of the bottom text panel.
                 canvas.DrawRect(0, height - (height * 0.115F), width, height, Tools.C);
-                canvas.DrawRect(0, height - (height * 0.112F), width, height, Tools.Black);
+                canvas.DrawRect(0, height - (height * 0.112F), width, height, Tools.Panel);
                 // The horizontal reference line sits 15% of the height above marker 2. Marker 2 is
                 // the only marker that moves vertically, so this line moves with it.
                 canvas.DrawLine(0, sy2 - (height * 0.15F), width, sy2 - (height * 0.15F), Tools.ToolP);

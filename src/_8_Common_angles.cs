@@ -439,11 +439,11 @@ namespace SCODIAC
                 // Angles runs before the lines are drawn, because the two extension lines use the
                 // x and y it sets.
                 Angles();
-                // The black rectangle starts 0.003*height lower than the coloured one, which
+                // The light rectangle starts 0.003*height lower than the coloured one, which
                 // leaves a thin coloured rim above the bottom bar. That rim is 6 px at height
                 // 2000.
                 canvas.DrawRect(0, height - (height * 0.115f), width, height, Tools.C);
-                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Black);
+                canvas.DrawRect(0, height - (height * 0.112f), width, height, Tools.Panel);
                 // Each line joins a lower marker's point (sx+thirdx, sy+thirdx) to the upper
                 // marker's point (sx+thirdx, sy+5*thirdx). Angles uses the same offsets and must
                 // stay in step with these.
