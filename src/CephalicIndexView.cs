@@ -598,21 +598,21 @@ namespace SCODIAC
                 var pat4y = (double)sy4 + thirdx;
 
 
-                var pat3y2 = (double)sy5 + thirdx;
-                var pat4y2 = (double)sy6 + thirdx;
-                var pat3y3 = (double)sy7 + thirdx;
-                var pat4y3 = (double)sy8 + 5 * thirdx;
+                var pat5y = (double)sy5 + thirdx;
+                var pat6y = (double)sy6 + thirdx;
+                var pat7y = (double)sy7 + thirdx;
+                var pat8y = (double)sy8 + 5 * thirdx;
 
-                var pat3x2 = (double)sx5 + thirdx;
-                var pat4x2 = (double)sx6 + thirdx;
-                var pat3x3 = (double)sx7 + thirdx;
-                var pat4x3 = (double)sx8 + thirdx;
+                var pat5x = (double)sx5 + thirdx;
+                var pat6x = (double)sx6 + thirdx;
+                var pat7x = (double)sx7 + thirdx;
+                var pat8x = (double)sx8 + thirdx;
 
                 var pat_a1 = Math.Sqrt(Math.Pow(pat1x - pat4x, 2) + Math.Pow(pat1y - pat4y, 2));
                 var pat_a2 = Math.Sqrt(Math.Pow(pat2x - pat3x, 2) + Math.Pow(pat2y - pat3y, 2));
 
-                var pat_b1 = Math.Sqrt(Math.Pow(pat3x2 - pat4x2, 2) + Math.Pow(pat3y2 - pat4y2, 2));
-                var pat_b2 = Math.Sqrt(Math.Pow(pat3x3 - pat4x3, 2) + Math.Pow(pat3y3 - pat4y3, 2));
+                var pat_b1 = Math.Sqrt(Math.Pow(pat5x - pat6x, 2) + Math.Pow(pat5y - pat6y, 2));
+                var pat_b2 = Math.Sqrt(Math.Pow(pat7x - pat8x, 2) + Math.Pow(pat7y - pat8y, 2));
 
                 // Cephalic index is the shorter of b1 and b2 over the longer, times 100, so it
                 // stays within 0..100. For example, b1 = 400 and b2 = 500 give 80. A zero-length
