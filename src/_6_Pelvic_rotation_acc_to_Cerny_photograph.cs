@@ -409,17 +409,17 @@ namespace SCODIAC
             catch(Exception ex)
             {
                 //Error loading image alert
-                AlertDialog.Builder normal = new AlertDialog.Builder(Context);
+                AlertDialog.Builder alert = new AlertDialog.Builder(Context);
                 // Any error while drawing, such as a missing bitmap, shows this dialog. Pressing
                 // Ok restarts MainActivity.
-                normal.SetTitle("Error loading image, restart app");
-                normal.SetMessage(ex.Message);
-                normal.SetPositiveButton("Ok", (senderAlert, args) =>
+                alert.SetTitle("Error loading image, restart app");
+                alert.SetMessage(ex.Message);
+                alert.SetPositiveButton("Ok", (senderAlert, args) =>
                 {
                     Context.StartActivity(typeof(MainActivity));
                 });
-                Dialog normal_ = normal.Create();
-                normal_.Show();
+                Dialog dialog = alert.Create();
+                dialog.Show();
             }
             
         }
