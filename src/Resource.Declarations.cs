@@ -3,7 +3,7 @@
 namespace SCODIAC
 {
 	/// <summary>
-	///  Resource Helper: the part of the build's generated class that the first commit lacks. The
+	///  Resource Helper: the part of the build's generated class that Resource.Designer.cs lacks. The
 	///  Android build would link these from Resources/; here they are written by hand from them.
 	/// </summary>
 	public partial class Resource
