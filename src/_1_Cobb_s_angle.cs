@@ -321,13 +321,13 @@ namespace SCODIAC
                     {
                         // If the active pointer cannot be found, x and y stay at 0. The resulting
                         // dx and dy then jump the dragged handle toward the origin.
-                        var pointerIndexz = 0;
+                        var pointerIndex = 0;
                         float x = 0.0F, y = 0.0F;
                         try
                         {
-                            pointerIndexz = ev.FindPointerIndex(_activePointerId);
-                            x = ev.GetX(pointerIndexz);
-                            y = ev.GetY(pointerIndexz);
+                            pointerIndex = ev.FindPointerIndex(_activePointerId);
+                            x = ev.GetX(pointerIndex);
+                            y = ev.GetY(pointerIndex);
                         }
                         catch (Exception e)
                         {
